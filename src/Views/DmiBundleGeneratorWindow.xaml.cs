@@ -174,7 +174,8 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
                 // Overwrites any existing file at the chosen path.
                 File.WriteAllText(saveFileDialog.FileName, config.ToXmlString());
                 MessageBox.Show(
-                    Properties.Resources.MsgXmlGeneratedSuccess, Properties.Resources.ProductName, MessageBoxButton.OK,
+                    string.Format(Properties.Resources.MsgXmlGeneratedSuccess, saveFileDialog.FileName),
+                    Properties.Resources.ProductName, MessageBoxButton.OK,
                     MessageBoxImage.Information);
             }
         }
