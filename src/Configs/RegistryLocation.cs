@@ -20,7 +20,7 @@ namespace Google.Play.Games.PcDeveloper.Tool.Configs
         [XmlElement("value-name")]
         public CDataString ValueNameCData
         {
-            get => new CDataString(NormalizeRegistryKey(ValueName));
+            get => new CDataString(ValueName);
             set => ValueName = value?.Value ?? string.Empty;
         }
 

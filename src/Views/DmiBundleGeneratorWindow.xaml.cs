@@ -171,8 +171,18 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
             };
             if (saveFileDialog.ShowDialog() == true)
             {
-                // Overwrites any existing file at the chosen path.
-                File.WriteAllText(saveFileDialog.FileName, config.ToXmlString());
+                try
+                {
+                    // Overwrites any existing file at the chosen path.
+                    File.WriteAllText(saveFileDialog.FileName, config.ToXmlString());
+                }
+                catch (Exception)
+                {
+                    MessageBox.Show(Properties.Resources.MsgCannotGenerateXml,
+                        Properties.Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+
                 MessageBox.Show(
                     string.Format(Properties.Resources.MsgXmlGeneratedSuccess, saveFileDialog.FileName),
                     Properties.Resources.ProductName, MessageBoxButton.OK,
@@ -205,7 +215,16 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
             var xmlPath = Path.ChangeExtension(wabPath, ".xml");
 
             var config = CreateConfig();
-            File.WriteAllText(xmlPath, config.ToXmlString());
+            try
+            {
+                File.WriteAllText(xmlPath, config.ToXmlString());
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(Properties.Resources.MsgCannotGenerateXml,
+                    Properties.Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
 
             try
             {
@@ -499,8 +518,8 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
         }
 
         /// <summary>
-        /// The key name must begin with a root hive name, for example HKEY_LOCAL_MACHINE\.... A
-        /// missing key or value, or a non-string value, yields an empty string.
+        /// The key name must begin with a full root hive name, for example HKEY_LOCAL_MACHINE\....
+        /// A key without one, a missing key or value, or a non-string value, yields an empty string.
         /// </summary>
         private string ReadValueFromRegistry(string keyName, string valueName)
         {
@@ -509,8 +528,15 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
                 return string.Empty;
             }
 
-            var value = Registry.GetValue(keyName, valueName, null);
-            return value as string ?? string.Empty;
+            try
+            {
+                var value = Registry.GetValue(keyName, valueName, null);
+                return value as string ?? string.Empty;
+            }
+            catch (ArgumentException)
+            {
+                return string.Empty;
+            }
         }
 
         /// <summary>

@@ -22,6 +22,11 @@ public partial class RegistryValueSelector : Window
     /// </summary>
     public string SelectedValueName { get; private set; } = string.Empty;
 
+    // The hive and path of the search that listed the rows, so a row is returned with the key it
+    // came from even if the hive or path is edited afterwards.
+    private string searchedHive = string.Empty;
+    private string searchedPath = string.Empty;
+
     public RegistryValueSelector()
     {
         InitializeComponent();
@@ -76,8 +81,7 @@ public partial class RegistryValueSelector : Window
         // "HKCU\Software\" becomes "Software", so a pasted trailing backslash still opens the key.
         path = path.TrimEnd('\\');
 
-        // The combo box is synced to the parsed hive so that SelectButton_Click later reads the
-        // same hive the search used.
+        // The combo box is synced to the parsed hive, so it shows the hive the search used.
         foreach (System.Windows.Controls.ComboBoxItem item in HiveComboBox.Items)
         {
             if (item.Content.ToString() == hiveName)
@@ -186,6 +190,8 @@ public partial class RegistryValueSelector : Window
             }
 
             RegistryDataGrid.ItemsSource = items;
+            searchedHive = hiveName;
+            searchedPath = path;
         }
         catch (System.Exception ex)
         {
@@ -198,8 +204,15 @@ public partial class RegistryValueSelector : Window
         // With no row selected the dialog stays open.
         if (RegistryDataGrid.SelectedItem is RegistryItem item)
         {
-            SelectedHive = (HiveComboBox.SelectedItem as System.Windows.Controls.ComboBoxItem)?.Content?.ToString() ?? "";
-            SelectedPath = PathTextBox.Text;
+            // A subkey row names no value, so the dialog stays open.
+            if (item.Data == Properties.Resources.LblFolder && item.Name.StartsWith('['))
+            {
+                MessageBox.Show(Properties.Resources.MsgPleaseSelectRegistryValue, Properties.Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+
+            SelectedHive = searchedHive;
+            SelectedPath = searchedPath;
             // The default row is recognised by its display label and is returned as an empty value
             // name.
             SelectedValueName = item.Name == Properties.Resources.LblDefault ? "" : item.Name;
