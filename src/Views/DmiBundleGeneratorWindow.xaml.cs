@@ -30,7 +30,7 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
         {
             var openFileDialog = new OpenFileDialog
             {
-                Filter = "Executable files (*.exe)|*.exe|All files (*.*)|*.*",
+                Filter = Constants.FilterExecutableFiles,
                 Title = Properties.Resources.TitleSelectInstallerFile
             };
             if (openFileDialog.ShowDialog() == true)
@@ -165,7 +165,7 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
             var config = CreateConfig();
             var saveFileDialog = new SaveFileDialog
             {
-                Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*",
+                Filter = Constants.FilterXmlFiles,
                 Title = Properties.Resources.TitleSaveConfig,
                 FileName = Properties.Resources.DefaultConfigFileName,
             };
@@ -201,7 +201,7 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
 
             var saveFileDialog = new SaveFileDialog
             {
-                Filter = "WAB files (*.wab)|*.wab|All files (*.*)|*.*",
+                Filter = Constants.FilterWabFiles,
                 Title = Properties.Resources.TitleSaveWab
             };
             if (saveFileDialog.ShowDialog() != true)
