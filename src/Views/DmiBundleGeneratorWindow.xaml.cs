@@ -45,7 +45,7 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
         /// </summary>
         private PlayPublishingConfig CreateConfig()
         {
-            var config = new PlayPublishingConfig
+            return new PlayPublishingConfig
             {
                 Application =
                     new ApplicationConfig
@@ -89,8 +89,6 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
                     },
                 },
             };
-
-            return config;
         }
 
         /// <summary>
@@ -363,7 +361,7 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
                 var result = DoesExeRequireUAC(InstallerFileTextBox.Text);
                 if (result.HasValue)
                 {
-                    if (result.Value != (PromptsForUacCheckBox.IsChecked.GetValueOrDefault()))
+                    if (result.Value != PromptsForUacCheckBox.IsChecked.GetValueOrDefault())
                     {
                         InstallerUacErrorTextBlock.Text = "⚠️ " + string.Format(Properties.Resources.MsgErrorUacMismatch, "Installer", result.Value,
                             PromptsForUacCheckBox.IsChecked.GetValueOrDefault());
@@ -454,14 +452,14 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
                     }
                 }
 
-                var isExeU = IsFileAnExe(pathToCheck);
-                if (isExeU == null)
+                var isUninstallerExe = IsFileAnExe(pathToCheck);
+                if (isUninstallerExe == null)
                 {
                     UninstallerRegistryDetails.RegistryKeyError = string.Format(
                         Properties.Resources.MsgErrorUninstallerExeDoesNotExist, pathToCheck);
                     isValid = false;
                 }
-                else if (!isExeU.Value)
+                else if (!isUninstallerExe.Value)
                 {
                     UninstallerRegistryDetails.RegistryKeyError = string.Format(
                         Properties.Resources.MsgErrorUninstallerNotExe, pathToCheck);
