@@ -19,7 +19,7 @@ namespace Google.Play.Games.PcDeveloper.Tool.Controls
         /// </summary>
         public static readonly DependencyProperty HeaderTitleProperty =
             DependencyProperty.Register("HeaderTitle", typeof(string), typeof(RegistryKeySelectionUserControl),
-                new PropertyMetadata(Google.Play.Games.PcDeveloper.Tool.Properties.Resources.LblInstallationFolderRegistryDetails));
+                new PropertyMetadata(Properties.Resources.LblInstallationFolderRegistryDetails));
 
         public string HeaderTitle
         {

@@ -31,9 +31,9 @@ namespace Google.Play.Games.PcDeveloper.Tool.Views
 
         private void BtnPcOnboarding_OnClick(object sender, RoutedEventArgs e)
         {
-            var dmiWindow = new DeveloperSettingsWindow();
-            dmiWindow.Owner = this;
-            dmiWindow.ShowDialog();
+            var developerSettingsWindow = new DeveloperSettingsWindow();
+            developerSettingsWindow.Owner = this;
+            developerSettingsWindow.ShowDialog();
         }
     }
 }

@@ -144,7 +144,7 @@ public partial class RegistryValueSelector : Window
 
                 using (key)
                 {
-                    var list = new System.Collections.Generic.List<RegistryItem>();
+                    var list = new List<RegistryItem>();
 
                     // Subkey rows come first, in brackets, so they read apart from values.
                     foreach (var subKey in key.GetSubKeyNames())
